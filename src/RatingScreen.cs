@@ -16,6 +16,7 @@ public class RatingInfo {
 		
 		index = json.ToInt("index");
 		name = json.ToString("name");
+		iconUrl = json.ToString("icon_url");
 		award1 = json.ToInt("award1");
 		award2 = json.ToInt("award2");
 		award3 = json.ToInt("award3");
@@ -158,6 +159,7 @@ public class RatingScreen : UIBaseScreen  {
 			
 			RatingItem _item = _go.GetComponent<RatingItem>();
 			_item.SetInfo(info);
+			_item.Download();
 			
 			// Rows stack downward by itemHeight + itemOffset. For example, 10 rows at 122 + 4 give
 			// a table height of 1260.

@@ -1,0 +1,6 @@
+public interface IAdsPlatform
+{
+	void ShowInterstitial();
+	bool StillShow();
+	bool WasShow();
+}
