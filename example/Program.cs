@@ -25,10 +25,7 @@ public static class Program
 			if (words.Length == 0)
 				continue;
 			if (words[0] == "click" && words.Length > 1)
-			{
-				if (!Host.Click(words[1], words.Length > 2 ? int.Parse(words[2]) : 1))
-					Console.WriteLine("no button " + words[1]);
-			}
+				Click(words[1], words.Length > 2 ? int.Parse(words[2]) : 1);
 			else if (words[0] == "back")
 				Host.PressBack();
 			else if (words[0] == "wait" && words.Length > 1)
@@ -48,6 +45,17 @@ public static class Program
 		Host.AddScene("3Game", GameScene);
 		Host.AddScene("4LikeIt", LikeIt);
 		Host.AddScene("5Rating", Rating);
+	}
+
+	/// <summary>Taps the n-th (from 1) visible, interactable button called name.</summary>
+	static void Click(string name, int n)
+	{
+		Button button = Host.Objects.Where(g => g.name == name && Host.Visible(g) && OnScreen(g)).Select(g => g.GetComponent<Button>())
+			.Where(b => b != null && b.enabled && b.interactable).Skip(n - 1).FirstOrDefault();
+		if (button == null)
+			Console.WriteLine("no button " + name);
+		else
+			Host.Tap(button);
 	}
 
 	/// <summary>Each visible text, button, coloured or sprited image, and loaded picture.</summary>

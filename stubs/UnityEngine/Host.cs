@@ -55,16 +55,11 @@ namespace UnityEngine
 			return true;
 		}
 
-		/// <summary>Taps the n-th (from 1) visible, interactable button called name; false when there is none.</summary>
-		public static bool Click(string name, int n)
+		/// <summary>A tap on the button: its persistent calls.</summary>
+		public static void Tap(Button button)
 		{
-			Button button = Objects.Where(g => g.name == name && Visible(g)).Select(g => g.GetComponent<Button>())
-				.Where(b => b != null && b.enabled && b.interactable).Skip(n - 1).FirstOrDefault();
-			if (button == null)
-				return false;
 			foreach (object[] call in button.onClick.calls.ToArray())
 				Guard(() => call[0].GetType().GetMethod((string)call[1]).Invoke(call[0], call[2] == null ? new object[0] : new[] { call[2] }));
-			return true;
 		}
 
 		public static void Run(float seconds)
