@@ -50,7 +50,7 @@ public static class Program
 	/// <summary>Taps the n-th (from 1) visible, interactable button called name.</summary>
 	static void Click(string name, int n)
 	{
-		Button button = Host.Objects.Where(g => g.name == name && Host.Visible(g) && OnScreen(g)).Select(g => g.GetComponent<Button>())
+		Button button = Host.Objects.Where(g => g.name == name && OnScreen(g)).Select(g => g.GetComponent<Button>())
 			.Where(b => b != null && b.enabled && b.interactable).Skip(n - 1).FirstOrDefault();
 		if (button == null)
 			Console.WriteLine("no button " + name);
@@ -62,7 +62,7 @@ public static class Program
 	static void Show()
 	{
 		Console.WriteLine("scene " + Application.loadedLevelName);
-		foreach (GameObject g in Host.Objects.Where(g => Host.Visible(g) && OnScreen(g)))
+		foreach (GameObject g in Host.Objects.Where(OnScreen))
 		{
 			string path = g.name;
 			for (Transform t = g.transform.parent; t != null; t = t.parent)
@@ -82,9 +82,11 @@ public static class Program
 		}
 	}
 
-	/// <summary>A snap's scroll shows only the page of its current screen.</summary>
+	/// <summary>Visible, and within a snap's scroll only on the page of its current screen.</summary>
 	static bool OnScreen(GameObject g)
 	{
+		if (!Host.Visible(g))
+			return false;
 		for (Transform page = g.transform; page.parent != null && page.parent.parent != null; page = page.parent)
 		{
 			HorizontalScrollSnap snap = page.parent.parent.GetComponent<HorizontalScrollSnap>();

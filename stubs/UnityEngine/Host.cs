@@ -36,6 +36,8 @@ namespace UnityEngine
 
 		public static IEnumerable<GameObject> Objects { get { return GameObject.all.ToArray(); } }
 
+		static MonoBehaviour[] Behaviours { get { return GameObject.all.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray(); } }
+
 		/// <summary>A persistent call of a button, as the scene would hold it: target's public method, with an optional argument.</summary>
 		public static void OnClick(Button button, Object target, string method, object argument = null)
 		{
@@ -74,7 +76,7 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			escape = backPressed;
 			backPressed = false;
-			foreach (MonoBehaviour behaviour in Objects.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray())
+			foreach (MonoBehaviour behaviour in Behaviours)
 			{
 				if (behaviour.destroyed || !behaviour.enabled || !behaviour.gameObject.activeInHierarchy)
 					continue;
@@ -109,7 +111,7 @@ namespace UnityEngine
 			scenes[index].Value();
 			wakeLock--;
 			Wake();
-			foreach (MonoBehaviour behaviour in Objects.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray())
+			foreach (MonoBehaviour behaviour in Behaviours)
 				if (!behaviour.destroyed)
 					Send(behaviour, "OnLevelWasLoaded", index);
 		}
@@ -119,13 +121,12 @@ namespace UnityEngine
 		{
 			if (wakeLock > 0)
 				return;
-			foreach (GameObject g in Objects)
-				foreach (MonoBehaviour behaviour in g.components.OfType<MonoBehaviour>().ToArray())
-					if (!behaviour.awoken && !behaviour.destroyed && g.activeInHierarchy)
-					{
-						behaviour.awoken = true;
-						Send(behaviour, "Awake");
-					}
+			foreach (MonoBehaviour behaviour in Behaviours)
+				if (!behaviour.awoken && !behaviour.destroyed && behaviour.gameObject.activeInHierarchy)
+				{
+					behaviour.awoken = true;
+					Send(behaviour, "Awake");
+				}
 		}
 
 		internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body)
