@@ -85,8 +85,11 @@ public class AdController : MonoBehaviour
             }
         }
 
-        // An ad run starts as soon as the settings arrive, whatever the flags say.
-        ShowAds();
+        // The after-launch run starts as soon as the settings arrive.
+        if (ad_show_after_launch)
+        {
+            ShowAds();
+        }
     }
 
     private void OnLevelWasLoaded(int level)
@@ -109,6 +112,11 @@ public class AdController : MonoBehaviour
 
     private void ShowAds()
     {
+        // One run at a time.
+        if (ad_showed)
+        {
+            return;
+        }
         StartCoroutine(ShowAdsList());
     }
 

@@ -65,6 +65,7 @@ public class GemsAnimation : UIBaseDialog
 
         // bg parents the band and the gem, so this removes the whole overlay.
         Destroy(bg.gameObject);
+        Destroy(gameObject);
     }
 
     public void BuildWindow()

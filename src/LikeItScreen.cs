@@ -111,7 +111,7 @@ public class LikeItScreen : UIBaseScreen {
 		total = scrollRectSnap.Screens = questions.Count;
 		
 		// Images load one at a time. Each download starts only after the previous one reports
-		// loaded, polled every 0.1 s.
+		// loaded, polled every 0.1 s. An item unliked meanwhile is skipped.
 		StartCoroutine(LoadQueueImages());
 		
 		// Every page is reachable, since favourites have no answer gating.
@@ -124,9 +124,10 @@ public class LikeItScreen : UIBaseScreen {
 	}
 	
 	private IEnumerator LoadQueueImages() {
-		foreach(QuestionItem item in items) {
+		foreach(QuestionItem item in items.ToArray()) {
+			if(item == null) continue;
 			item.DownloadImage();
-			while(item.ImageIsLoaded() == false) {
+			while(item != null && item.ImageIsLoaded() == false) {
 				yield return new WaitForSeconds(0.1f);
 			}
 		}

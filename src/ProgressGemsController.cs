@@ -46,7 +46,7 @@ public class ProgressGemsController : MonoBehaviour
 		QuestionItem.OnAnswerQuestion += OnAnswer;
 	}
 
-    void OnDesrtoy()
+    void OnDestroy()
     {
 		QuestionItem.OnAnswerQuestion -= OnAnswer;
         QuestionItem.OnAnswerQuestion = null;

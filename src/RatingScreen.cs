@@ -60,8 +60,10 @@ public class RatingItem : MonoBehaviour {
 		WWW www = new WWW(info.iconUrl);
 		yield return www;
 		
-		if(www.error == null && www.texture != null) {
-			playerIcon.texture = www.texture;
+		// Each read of www.texture makes a new texture, so it is read once.
+		Texture2D _texture = www.error == null ? www.texture : null;
+		if(_texture != null) {
+			playerIcon.texture = _texture;
 		}
 		www.Dispose();
 	}
@@ -124,6 +126,9 @@ public class RatingScreen : UIBaseScreen  {
 	}
 	
 	private void OnGetLeaderBoard(RequestData req) {
+		if(this == null) return;
+		// A failed request or a reply without the table leaves an empty page, not the loader.
+		loader.Set(false);
 		if(req.isSuccess == false) return;
 		
 		JSON json = req.Result;

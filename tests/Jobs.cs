@@ -108,6 +108,12 @@ public class Jobs
 		Assert.Contains("Title: Pocket speaker", shows[4]);
 		Assert.Contains("Text: No favourites yet", shows[5]);
 		Assert.DoesNotContain("Navigation", shows[5]);
+
+		// Unliking while the pictures still load one by one leaves the later ones loading.
+		string[] many = new Session().Play(new[] { "click Play", "click Category 1" }.Concat(fashion.SelectMany(a => new[] { "click A" + a, "click Like", "click Next" }))
+			.Concat(new[] { "back", "back", "click LikeIt", "click Unlike" }).Concat(Enumerable.Repeat("click Next", 13)).Concat(new[] { "show" }).ToArray());
+		Assert.Contains("Counter: 14/14", many[1]);
+		Assert.Contains("Image picture", many[1]);
 	}
 
 	[Fact]
@@ -129,6 +135,12 @@ public class Jobs
 		string[] shows = new Session().Play("show", "click Play", "back", "show", "click Play", "back", "show");
 		foreach (string run in shows.Take(3))
 			Assert.Matches("ADS Show  -> AdsFacebook\nADS Closed  -> AdsFacebook\n(.*\n)*ADS Show  -> AdsArtibus", run);
+
+		// Settings with every show flag off run no ad.
+		string folder = Directory.CreateTempSubdirectory().FullName;
+		File.Copy(Path.Combine(System.AppContext.BaseDirectory, "blank.png"), Path.Combine(folder, "blank.png"));
+		File.WriteAllText(Path.Combine(folder, "data.json"), File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "data.json")).Replace("true", "false"));
+		Assert.DoesNotContain("ADS Show", string.Concat(new Session(Session.StartServer(folder)).Play("show", "click Play", "back", "show")));
 	}
 
 	[Fact]

@@ -113,5 +113,13 @@ public class Rules
 		Host.Tap(login);
 		Host.Run(1);
 		Assert.False(Host.Visible(loginPage));
+
+		// Logged in, a failed table request leaves an empty page, not the loader.
+		string serverUrl = GameServer.current.serverUrl;
+		GameServer.current.serverUrl = "http://127.0.0.1:" + Session.FreePort() + "/";
+		Application.LoadLevel(4);
+		Host.Run(1);
+		GameServer.current.serverUrl = serverUrl;
+		Assert.False(Host.Visible(Host.Objects.Select(g => g.GetComponent<RatingScreen>()).First(s => s != null).loader.gameObject));
 	}
 }

@@ -26,10 +26,10 @@ public sealed class Session
 		return port;
 	}
 
-	public static string StartServer()
+	public static string StartServer(string folder = null)
 	{
 		int port = FreePort();
-		new Server(AppContext.BaseDirectory).Start(port);
+		new Server(folder ?? AppContext.BaseDirectory).Start(port);
 		return "http://127.0.0.1:" + port + "/";
 	}
 
