@@ -13,7 +13,7 @@ public class AdsArtibus : IAdsPlatform
     {
         // These are static events, so every instance reacts to every event.
         ArtibusInterstitial.onInterstitialClosed += OnCloseInterstitial;
-        ArtibusInterstitial.onInterstitialLoadFiled += OnLoadFiledInterstitial;
+        ArtibusInterstitial.onInterstitialLoadFiled += OnLoadFailedInterstitial;
         ArtibusInterstitial.onInterstitialShow += OnShowInterstitial;
     }
 
@@ -38,7 +38,7 @@ public class AdsArtibus : IAdsPlatform
         isShowed = false;
     }
 
-    public void OnLoadFiledInterstitial()
+    public void OnLoadFailedInterstitial()
     {
         if (Game.debug)
         {

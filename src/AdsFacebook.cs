@@ -23,7 +23,7 @@ public class AdsFacebook : IAdsPlatform
     public AdsFacebook()
     {
         FacebookAdsController.OnInterstitialLoaded += OnInterstitialLoaded;
-        FacebookAdsController.OnInterstitialFiledLoaded += OnInterstitialFiledLoaded;
+        FacebookAdsController.OnInterstitialLoadFailed += OnInterstitialLoadFailed;
         FacebookAdsController.OnInterstitialShow += OnInterstitialShow;
         FacebookAdsController.OnInterstitialClosed += OnInterstitialClosed;
     }
@@ -44,7 +44,7 @@ public class AdsFacebook : IAdsPlatform
     {
     }
 
-    void OnInterstitialFiledLoaded()
+    void OnInterstitialLoadFailed()
     {
         isShowed = false;
     }

@@ -5,7 +5,7 @@ using UnityEngine;
 public static class FacebookAdsController
 {
 	public static event Action OnInterstitialLoaded;
-	public static event Action OnInterstitialFiledLoaded;
+	public static event Action OnInterstitialLoadFailed;
 	public static event Action OnInterstitialShow;
 	public static event Action OnInterstitialClosed;
 
@@ -28,7 +28,7 @@ public static class FacebookAdsController
 		interstitialAd.InterstitialAdDidFailWithError = delegate(string error)
 		{
 			UnityEngine.Object.Destroy(handler);
-			Raise(OnInterstitialFiledLoaded);
+			Raise(OnInterstitialLoadFailed);
 		};
 		interstitialAd.InterstitialAdWillLogImpression = delegate
 		{

@@ -126,7 +126,7 @@ public class GameScreen : UIBaseScreen
 			return;
 
 		backProcess = true;
-		SendResult(OnSendResult1);
+		SendResult(OnSendResultToLobby);
 	}
 
 	private void SendResult(Action<RequestData> onSendAction)
@@ -148,7 +148,7 @@ public class GameScreen : UIBaseScreen
 		Application.LoadLevel(1);
 	}
 
-	private void OnSendResult1(RequestData req)
+	private void OnSendResultToLobby(RequestData req)
 	{
 		Resources.UnloadUnusedAssets();
 		Application.LoadLevel(0);

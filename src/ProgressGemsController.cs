@@ -83,7 +83,7 @@ public class ProgressGemsController : MonoBehaviour
 				// color. The third gem has no drain, so the bar stays full.
 				TweenValue tween = TweenValue.Begin(gameObject, 0.5f, 1.0f, 0);
 				tween.delay = 1;
-				tween.OnValueChange = OnChageProgressValue;
+				tween.OnValueChange = OnChangeProgressValue;
 
 				award1 = true;
 			}
@@ -99,7 +99,7 @@ public class ProgressGemsController : MonoBehaviour
 				StartCoroutine(AnimateGem(Gem2, spriteGem2, spriteBigGem2, color2));
 				TweenValue tween = TweenValue.Begin(gameObject, 0.5f, 1.0f, 0);
 				tween.delay = 1;
-				tween.OnValueChange = OnChageProgressValue;
+				tween.OnValueChange = OnChangeProgressValue;
 
 				award2 = true;
 			}
@@ -134,7 +134,7 @@ public class ProgressGemsController : MonoBehaviour
 	}
 
 
-	void OnChageProgressValue(float value)
+	void OnChangeProgressValue(float value)
 	{
 		progressImage.fillAmount = value;
 	}

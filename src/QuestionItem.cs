@@ -125,7 +125,7 @@ public class QuestionItem : MonoBehaviour {
 		}
 		yield return new WaitForSeconds(0.3f);
 		
-		HilightButtons();
+		HighlightButtons();
 		
 		if(OnAnswerQuestion != null) {
 			OnAnswerQuestion(info.counter, rightID == pressedID);
@@ -148,7 +148,7 @@ public class QuestionItem : MonoBehaviour {
 	/// <summary>
 	/// A wrong pick turns red; the right answer always turns green.
 	/// </summary>
-	private void HilightButtons() {
+	private void HighlightButtons() {
 		if(rightID != pressedID) {
 			TweenColor _tc = TweenColor.Begin(variantsButtons[pressedID], 0.5f, new Color32(255,60,116,255));
 			_tc.method = UITweener.Method.BounceIn;
