@@ -42,11 +42,10 @@ public class AdController : MonoBehaviour
     private Dictionary<string, object> GetPlayerSettings()
     {
         // The os field is always "Android".
-        string _os = "Android";
         Dictionary<string, object> d = new Dictionary<string, object>();
         // The language is sent as the integer value of the SystemLanguage enum.
         d.Add("lang", ((int) Application.systemLanguage).ToString());
-        d.Add("os",_os);
+        d.Add("os", "Android");
         return d;
     }
 

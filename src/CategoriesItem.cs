@@ -29,24 +29,24 @@ public class CategoriesItem : MonoBehaviour
 	public void Download()
 	{
 		// Holds the full image URL last cached for this category id, or empty if none.
-		string bufferImageUrl = PlayerPrefs.GetString(info.id.ToString(), string.Empty);
+		string cachedImageUrl = PlayerPrefs.GetString(info.id.ToString(), string.Empty);
 		// Appending "?" makes Split always return at least two parts, so index 1 exists without a
 		// query: "a.png" gives "a.png" and "".
-		string purls = (bufferImageUrl + "?").Split('?')[0];
-		string puhost = (bufferImageUrl + "?").Split('?')[1];
-		string iurls = (info.imageUrl + "?").Split('?')[0];
-		string iuhost = (info.imageUrl + "?").Split('?')[1];
+		string cachedPath = (cachedImageUrl + "?").Split('?')[0];
+		string cachedQuery = (cachedImageUrl + "?").Split('?')[1];
+		string imagePath = (info.imageUrl + "?").Split('?')[0];
+		string imageQuery = (info.imageUrl + "?").Split('?')[1];
 	
 		// A changed path or query makes the cached texture stale. The old file is removed before
 		// the cache is checked under the new path.
-		if (iuhost.Trim() != puhost.Trim() || iurls.Trim() != purls.Trim()) {
-			CacheManager.RemoveTexture(purls);
+		if (imageQuery.Trim() != cachedQuery.Trim() || imagePath.Trim() != cachedPath.Trim()) {
+			CacheManager.RemoveTexture(cachedPath);
 		}
 
-		if (CacheManager.isCached(iurls)) {
-			categoryImage.texture = CacheManager.LoadTexture(iurls);
+		if (CacheManager.isCached(imagePath)) {
+			categoryImage.texture = CacheManager.LoadTexture(imagePath);
 		} else {
-			StartCoroutine(DownloadImage(iurls));
+			StartCoroutine(DownloadImage(imagePath));
 		}
 	}
 

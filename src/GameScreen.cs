@@ -35,7 +35,7 @@ public class GameScreen : UIBaseScreen
 		instance = this;
 
 		// Sets total and the snap's screen count, which the handlers subscribed below rely on.
-		FillQuestions(Game.instance.questions as List<QuestionInfo>);
+		FillQuestions(Game.instance.questions);
 		scrollRectSnap.OnScreenChange += OnScreenChange;
 		QuestionItem.OnAnswerQuestion += OnAnswerQuestion;
 	}

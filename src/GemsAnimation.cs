@@ -36,7 +36,7 @@ public class GemsAnimation : UIBaseDialog
         BuildWindow();
         // The band starts at x-scale 0 with its pivot on the left, so this widens it from the left
         // edge over 0.4 s.
-        TweenScale scaleAnimation = TweenScale.Begin(bgc.gameObject, 0.4f, Vector2.one);
+        TweenScale.Begin(bgc.gameObject, 0.4f, Vector2.one);
 
         StartCoroutine(AnimationProcess());
     }

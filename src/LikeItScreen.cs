@@ -90,7 +90,7 @@ public class LikeItScreen : UIBaseScreen {
 		Rect _rect = blankItem.transform.GetComponent<RectTransform>().rect;
 		blankItem.gameObject.SetActive(false);
 		foreach(QuestionInfo info in questions) {
-			GameObject _go = Instantiate(blankItem.gameObject) as GameObject;
+			GameObject _go = Instantiate(blankItem.gameObject);
 			_go.transform.SetParent(table);
 			_go.transform.localScale = Vector3.one;
 			_go.transform.localPosition = _nextPosition;
@@ -225,8 +225,8 @@ public class LikeItScreen : UIBaseScreen {
 		if(animateNext) {
 			if(scrollRectSnap.currentScreen < scrollRectSnap.lastEnableScreen && scrollRectSnap.currentScreen + 1 < total) {
 				buttonNext.transform.localScale = Vector3.one * 1.2f;
-				TweenScale _tc2 = TweenScale.Begin(buttonNext.gameObject,  0.8f, Vector3.one);
-				_tc2.method = UITweener.Method.BounceIn;
+				TweenScale scaleAnimation = TweenScale.Begin(buttonNext.gameObject,  0.8f, Vector3.one);
+				scaleAnimation.method = UITweener.Method.BounceIn;
 			}
 		}
 		buttonNext.interactable = scrollRectSnap.currentScreen < scrollRectSnap.lastEnableScreen && scrollRectSnap.currentScreen + 1 < total;

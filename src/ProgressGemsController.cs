@@ -116,9 +116,6 @@ public class ProgressGemsController : MonoBehaviour
 
 				award3 = true;
 			}
-			else
-			{
-			}
 		}
 	}
 

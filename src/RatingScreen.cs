@@ -154,7 +154,7 @@ public class RatingScreen : UIBaseScreen  {
 		Rect _rect = blankItem.transform.GetComponent<RectTransform>().rect;
 		blankItem.gameObject.SetActive(false);
 		foreach(RatingInfo info in list) {
-			GameObject _go = Instantiate(blankItem.gameObject) as GameObject;
+			GameObject _go = Instantiate(blankItem.gameObject);
 			_go.transform.SetParent(table);
 			_go.transform.localScale = Vector3.one;
 			_go.transform.localPosition = _nextPosition;
